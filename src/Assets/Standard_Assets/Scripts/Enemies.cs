@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Enemies : MonoBehaviour {
 	
-	private e M;
+	private Main M;
 	private GameObject Target;
 	
 	private float GameSpeed;
@@ -93,7 +93,7 @@ public class Enemies : MonoBehaviour {
 		shouldmovepasses = 0;
 								
 		empty();
-		M = (e)gameObject.GetComponent("Main");
+		M = (Main)gameObject.GetComponent("Main");
 		upscale = (float)System.Convert.ToSingle(ups);
 		gridsiz = (int)System.Convert.ToInt32(siz);
 		GameSpeed = (float)System.Convert.ToSingle(GS);

@@ -5,7 +5,7 @@ public class HighScoreScreenController : MonoBehaviour {
 	
 	bool screenOpened;
 	GameObject M;
-	e m;
+	Main m;
 	MainMenu mm;
 	
 
@@ -24,7 +24,7 @@ public class HighScoreScreenController : MonoBehaviour {
 	
 	public virtual void Start (){
 		M = GameObject.Find("Main");
-		m = (e)M.GetComponent("Main");
+		m = (Main)M.GetComponent("Main");
 		mm = (MainMenu)M.GetComponent("MainMenu");
 	
 		//background opence is 214
@@ -73,7 +73,7 @@ public class HighScoreScreenController : MonoBehaviour {
 			topscoreholder.transform.position = Vector3.Lerp(topscoreholder.transform.position,LPos,speed);
 		}
 		
-		if(mm.returneditmode())	hasmenuopen = false;
+		if(mm.getEditModeState())	hasmenuopen = false;
 		
 		if(!hasmenuopen){
 			LPos = Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height * 0.15f,14));
