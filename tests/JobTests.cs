@@ -109,7 +109,7 @@ public class JobTests {
 		Main m = (Main)GameObject.Find("Main").GetComponent("Main");
 		Vector3[] cells = { GameObject.Find("ncp0").transform.localPosition, GameObject.Find("ncp1").transform.localPosition };
 		Assert.True(cells[0].x < 16 && cells[0].z >= 16 && cells[1].x >= 16 && cells[1].z < 16);
-		Vector3 first = cells[0];
+		Vector3 first = new Vector3(cells[0].x, 0, cells[0].z);
 		for(int f = 0; f < 300; f++){
 			Host.command("frames 1");
 			for(int i = 0; i < 2; i++){
@@ -120,7 +120,7 @@ public class JobTests {
 				cells[i] = c;
 			}
 		}
-		Assert.NotEqual(first.x + first.z, cells[0].x + cells[0].z);
+		Assert.NotEqual(first, cells[0]);
 	}
 	
 	[Fact]

@@ -27,8 +27,8 @@ namespace UnityEngine {
 		
 		public Vector3 WorldToScreenPoint(Vector3 p){
 			Vector3 v = transform.rotation.inverse * (p - transform.position);
-			Vector3 unit = ahead(new Vector3(Screen.width, Screen.height, 0));
-			return new Vector3((v.x / v.z / unit.x + 1) * Screen.width / 2, (v.y / v.z / unit.y + 1) * Screen.height / 2, v.z);
+			Vector3 corner = ahead(new Vector3(Screen.width, Screen.height, 0));
+			return new Vector3((v.x / v.z / corner.x + 1) * Screen.width / 2, (v.y / v.z / corner.y + 1) * Screen.height / 2, v.z);
 		}
 	}
 	
