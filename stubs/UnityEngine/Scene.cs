@@ -161,9 +161,7 @@ namespace UnityEngine {
 			GameObject.all.Clear();
 			started.Clear();
 			Random.generator = new System.Random(1);
-			Input.keys.Clear();
-			Input.touches = new Touch[0];
-			Input.next();
+			Input.next();	//two frames without input leave no button, touch or key
 			Input.next();
 			Application.platform = RuntimePlatform.WindowsEditor;
 			Application.isPlaying = true;
