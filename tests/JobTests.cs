@@ -32,9 +32,9 @@ public class JobTests {
 		return (MainMenu)GameObject.Find("Main").GetComponent("MainMenu");
 	}
 	
-	// the character walks down into ncp1, which walks up: they swap cells (15,10) and (15,9)
+	// the character walks up, then down into ncp1, which walks up: they swap cells (15,18) and (15,17)
 	static void caught(){
-		play("frames 24", "key down", "frames 66");
+		play("frames 72", "key down", "frames 60");
 	}
 	
 	[Fact]
@@ -63,13 +63,13 @@ public class JobTests {
 		play("frames 1");
 		GameObject g = GameObject.Find("scaler");
 		Material m = g.renderer.sharedMaterial;
-		Assert.Equal("(0.50, 0.50) (0.90, 1.90)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
-		((TextureScaler)g.GetComponent("TextureScaler")).setalternate(true);
+		Assert.Equal("(1.00, 1.00) (0.90, 1.90)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
+		((TextureScaler)g.GetComponent("TextureScaler")).setalternate(true);	// the alternate keeps the horizontal proportion
 		Host.command("frames 1");
-		Assert.Equal("(1.00, 1.00) (0.80, 1.80)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
+		Assert.Equal("(0.50, 0.50) (0.50, 1.00)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
 		Application.isPlaying = false;	// outside play editalt (false) decides
 		Host.command("frames 1");
-		Assert.Equal("(0.50, 0.50) (0.90, 1.90)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
+		Assert.Equal("(1.00, 1.00) (0.90, 1.90)", m.GetTextureOffset("_MainTex") + " " + m.GetTextureScale("_MainTex"));
 	}
 	
 	[Fact]
@@ -87,6 +87,17 @@ public class JobTests {
 		menu().editmode = true;
 		Host.command("frames 60");
 		Assert.True(icon.transform.position.y > 1);
+	}
+	
+	[Fact]
+	public void OnAPhoneATouchOpensThePageAndTheAndroidTexturesApply(){
+		play("platform Android");
+		((InfoButton)GameObject.Find("info").GetComponent("InfoButton")).buttonTextureAndroid[1] = new Texture2D(64, 64) { name = "android" };
+		Host.command("frames 2");
+		Assert.Equal("android", GameObject.Find("zxplectrum").renderer.material.mainTexture.name);
+		Host.command("touch 776 576");	// the touch also works the mouse button, as on a phone
+		Host.command("frames 3");
+		Assert.True(menu().returninfomode());
 	}
 	
 	[Fact]
@@ -121,6 +132,18 @@ public class JobTests {
 			}
 		}
 		Assert.NotEqual(first, cells[0]);
+	}
+	
+	[Fact]
+	public void TheConfusionPulseLastsTwoSecondsWhateverTheNumberOfEnemies(){
+		play("frames 45");
+		Enemies e = (Enemies)GameObject.Find("Main").GetComponent("Enemies");
+		int[] level = (int[])typeof(Enemies).GetField("NCPconfusionlevel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(e);
+		e.NCPconfusion();
+		Host.command("frames 57");
+		Assert.True(level[0] == 10000 && level[1] == 10000);
+		Host.command("frames 4");
+		Assert.True(level[0] < 10 && level[1] < 10);
 	}
 	
 	[Fact]
@@ -165,6 +188,6 @@ public class JobTests {
 		caught();
 		Host.command("frames 40");
 		clickOn("tweet");
-		Assert.Equal("twitter://post?message=Level%201%2C%20score%2014%20%40ExampleStudio", Application.opened.Single());
+		Assert.Equal("twitter://post?message=Level%201%2C%20score%2022%20%40ExampleStudio", Application.opened.Single());
 	}
 }

@@ -124,7 +124,7 @@ public class InfoButton : MonoBehaviour {
 			
 			
 			if(buttonTextureAndroid[i])
-				ChangeChildTextureAndName(buttons[i],"Button",buttonTextureAndroid[i],ButtonNamesAndroid[i]);
+				ChangeChildTextureAndName(buttons[i],ButtonNames[i],buttonTextureAndroid[i],ButtonNamesAndroid[i]);
 		}
 		
 	}
@@ -299,7 +299,7 @@ public class InfoButton : MonoBehaviour {
 		
 		//Second Touch system for OP systems
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer ||Application.platform == RuntimePlatform.OSXWebPlayer)
-			if( Input.GetMouseButtonUp(0))
+			if( Input.touchCount==0 && Input.GetMouseButtonUp(0))
 			{
 				if(gameObject.guiTexture.HitTest((Vector3)Input.mousePosition))
 				{

@@ -40,7 +40,6 @@ public class TextureScaler : MonoBehaviour {
 		
 		if(!alt)
 		{
-			offset=new Vector2(xoffsetalt,yoffsetalt);
 			if(verhorzScale)
 				yxScale=new Vector2(top-buffer,top*ZtoX-buffer);
 			else
@@ -48,7 +47,8 @@ public class TextureScaler : MonoBehaviour {
 		}
 		else
 		{
-			if(verhorzScale)
+			offset=new Vector2(xoffsetalt,yoffsetalt);
+			if(verhorzScalealt)
 				yxScale=new Vector2(top-bufferalt,top*ZtoX-bufferalt);
 			else
 				yxScale=new Vector2(top/ZtoY,top);

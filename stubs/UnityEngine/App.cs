@@ -32,8 +32,9 @@ namespace UnityEngine {
 			down = true;
 		}
 		
-		// host: a touch at p that begins on the next frame and ends the one after
+		// host: a touch at p that begins on the next frame and ends the one after; as on a phone, it works the mouse button too
 		public static void touch(Vector2 p){
+			click(p);
 			touches = new Touch[] { new Touch { position = p, phase = TouchPhase.Began } };
 		}
 		

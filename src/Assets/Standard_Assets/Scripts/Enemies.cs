@@ -355,10 +355,10 @@ public class Enemies : MonoBehaviour {
 	//pulsed levels of ncp confusion
 	
 	public virtual void runNCPconfusionlevel(int num){
-		NCPconfusionlevelTimer -= Time.deltaTime;
+		if(num == 0)	NCPconfusionlevelTimer -= Time.deltaTime;	//one shared timer: it runs once a frame
 		
 		if(NCPconfusionlevelTimer > 0)	NCPconfusionlevel[num] = 10000;
-		if(NCPconfusionlevelTimer < 0){
+		if(NCPconfusionlevelTimer <= 0){
 			NCPconfusionlevel[num] = NCPStaticConfusionlevel[num];
 			NCPconfusionlevelTimer = 0;
 		}
