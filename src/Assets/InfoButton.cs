@@ -86,7 +86,7 @@ public class InfoButton : MonoBehaviour {
 		
 		if(scale<scale2)
 		{
-			ButtonScreenPercentage=1f-((((infopage.transform.lossyScale.z*whchild.y)/(GetScreenHeight(gameObject.transform.position.y)/4))));
+			ButtonScreenPercentage=1f-(infopage.transform.lossyScale.z*whchild.y)/(GetScreenHeight(gameObject.transform.position.y)/4);
 		}
 	}
 	
@@ -114,7 +114,7 @@ public class InfoButton : MonoBehaviour {
 			Vector3 vec=buttons[i].transform.position;
 			vec.z=buttonpos;
 			buttons[i].transform.position=vec;
-			(buttonsStartpos[i])=(buttons[i].transform.position);
+			buttonsStartpos[i]=buttons[i].transform.position;
 			
 			if(whchild.x*scale>width/4)
 				scale=scaleX;
@@ -170,8 +170,8 @@ public class InfoButton : MonoBehaviour {
 		else
 		showpos+=(-showpos-2)*Time.deltaTime;
 		
-		float locScale=((float)(Screen.height))*.08f;
-		float relImgScale=((((float)(infoImg.height)))/(((float)(infoImg.width))));
+		float locScale=Screen.height*.08f;
+		float relImgScale=(float)infoImg.height/infoImg.width;
 		float locScale2= locScale*(relImgScale);
         gameObject.guiTexture.pixelInset = new Rect(0,0,locScale,locScale2);
 		
@@ -259,7 +259,7 @@ public class InfoButton : MonoBehaviour {
 			
 			for(i=0;i<Input.touchCount;i++)
 			{
-				if(gameObject.guiTexture.HitTest((Vector3)Input.GetTouch(i).position, cam))
+				if(gameObject.guiTexture.HitTest(Input.GetTouch(i).position, cam))
 				{
 					if(Input.GetTouch(i).phase == TouchPhase.Began)
 						print("Touch has began on image");
@@ -277,7 +277,7 @@ public class InfoButton : MonoBehaviour {
 					}
 				}
 				
-				if(shopbutton.guiTexture.HitTest((Vector3)Input.GetTouch(i).position, cam))
+				if(shopbutton.guiTexture.HitTest(Input.GetTouch(i).position, cam))
 					if(Input.GetTouch(i).phase == TouchPhase.Ended)
 				{
 					shopbutt();
@@ -289,7 +289,7 @@ public class InfoButton : MonoBehaviour {
 		{//accept a mouse click for debug
 		    if(Input.GetMouseButtonUp(0))
 			{
-				if(gameObject.guiTexture.HitTest((Vector3)Input.mousePosition))
+				if(gameObject.guiTexture.HitTest(Input.mousePosition))
 				{
 					infoswitch();	
 				}
@@ -301,7 +301,7 @@ public class InfoButton : MonoBehaviour {
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer ||Application.platform == RuntimePlatform.OSXWebPlayer)
 			if( Input.touchCount==0 && Input.GetMouseButtonUp(0))
 			{
-				if(gameObject.guiTexture.HitTest((Vector3)Input.mousePosition))
+				if(gameObject.guiTexture.HitTest(Input.mousePosition))
 				{
 					infoswitch();
 				}

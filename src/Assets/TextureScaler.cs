@@ -26,7 +26,7 @@ public class TextureScaler : MonoBehaviour {
 	void Update() 
 	{
 	
-		float top =(float)1.0;
+		float top =1.0f;
 		float ZtoX=transform.lossyScale.z/transform.lossyScale.x;
 		float ZtoY=transform.lossyScale.z/transform.lossyScale.x;
 	   Vector2 yxScale=new Vector2();

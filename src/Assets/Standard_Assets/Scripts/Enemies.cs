@@ -94,14 +94,14 @@ public class Enemies : MonoBehaviour {
 								
 		empty();
 		M = (Main)gameObject.GetComponent("Main");
-		upscale = (float)System.Convert.ToSingle(ups);
-		gridsiz = (int)System.Convert.ToInt32(siz);
-		GameSpeed = (float)System.Convert.ToSingle(GS);
+		upscale = System.Convert.ToSingle(ups);
+		gridsiz = System.Convert.ToInt32(siz);
+		GameSpeed = System.Convert.ToSingle(GS);
 		grid = (Vector3[,])grd;
 		MAZE = (GameObject)mz;
 		
-		ncpnum = (int)System.Convert.ToInt32(ncpn);
-		ncpdifficulty = (int)System.Convert.ToInt32(ncpdiff);
+		ncpnum = System.Convert.ToInt32(ncpn);
+		ncpdifficulty = System.Convert.ToInt32(ncpdiff);
 
 		setupNCPs();
 		

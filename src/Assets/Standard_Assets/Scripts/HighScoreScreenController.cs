@@ -111,14 +111,14 @@ public class HighScoreScreenController : MonoBehaviour {
 	
 	public virtual void buttondetectionstuff(){
 		if(!mm.returninfomode()){
-			object upyo = null;
+			Ray upyo;
 			RaycastHit hit = new RaycastHit();
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 				for (int i=0;i<Input.touches.Length; ++i)
 				{
 					Touch iez5 = Input.touches[i];
 					upyo = Camera.main.ScreenPointToRay(iez5.position);
-					if(Physics.Raycast((Ray)upyo,out hit,Mathf.Infinity)){
+					if(Physics.Raycast(upyo,out hit,Mathf.Infinity)){
 						if(iez5.phase == TouchPhase.Ended){
 							if(hit.collider.gameObject.name == again.name)	m.playAgain();
 							if(hit.collider.gameObject.name == tweet.name)	m.tweetLevelandScore();
@@ -128,7 +128,7 @@ public class HighScoreScreenController : MonoBehaviour {
 			}else{
 				if(Input.GetMouseButtonDown(0)){
 					upyo = Camera.main.ScreenPointToRay(Input.mousePosition);
-					if(Physics.Raycast((Ray)upyo,out hit,Mathf.Infinity)){
+					if(Physics.Raycast(upyo,out hit,Mathf.Infinity)){
 						if(hit.collider.gameObject.name == again.name)	m.playAgain();
 						if(hit.collider.gameObject.name == tweet.name)	m.tweetLevelandScore();
 					}
