@@ -49,7 +49,6 @@ public class InfoButton : MonoBehaviour {
 	// Use this for initialization
 	public virtual void createBackground (){
 		float width=GetScreenWidth(gameObject.transform.position.y);
-		float height=GetScreenHeight(gameObject.transform.position.y);
 		
 		black =(GameObject) Instantiate(BlackPrefab,Vector3.zero,Quaternion.identity);
 		black.transform.parent=gameObject.transform.parent.transform;
@@ -161,10 +160,7 @@ public class InfoButton : MonoBehaviour {
 		int height=Screen.height;
 		int width=Screen.width;
 		
-		float offsetW=width*loc;
 		
-		
-		GUITexture gUITexture = (GUITexture) GetComponent(typeof(GUITexture));
 		if(shouldshow)
 		 showpos*=.9f;
 		else
@@ -190,32 +186,29 @@ public class InfoButton : MonoBehaviour {
 		{
 				gameObject.guiTexture.texture=infoImg;
 			
-			Color col=gUITexture.color;
+			Color col=gameObject.guiTexture.color;
 			col.a=1;
-			gUITexture.color=col;
+			gameObject.guiTexture.color=col;
 			for(i=0;i<numberofButtons;i++)
 			{
-				var f=-screenwidth;
 				var vf = buttons[i].transform.position;
-				vf.x=f;
+				vf.x=-screenwidth;
 				buttons[i].transform.position=vf;	
 			}
 			
-			var f1 = -screenwidth;
 			var vf1 = infopage.transform.position;
-			vf1.x=f1;
+			vf1.x=-screenwidth;
 			infopage.transform.position=vf1;
 			
-			var f2=-screenwidth;
 			var vf2 = black.transform.position;
-			vf2.x=f2;
+			vf2.x=-screenwidth;
 			black.transform.position=vf2;
 		}
 		else
 		{
-			Color col=gUITexture.color;
+			Color col=gameObject.guiTexture.color;
 			col.a=.25f;
-			gUITexture.color=col;
+			gameObject.guiTexture.color=col;
 			for(i=0;i<numberofButtons;i++)
 			    buttons[i].transform.position=Vector3.Lerp(buttons[i].transform.position,buttonsStartpos[i],Time.deltaTime*(3*(i+1)));
 			

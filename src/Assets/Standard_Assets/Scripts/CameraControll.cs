@@ -32,7 +32,6 @@ public class CameraControll : MonoBehaviour {
 			title.transform.position = Vector3.Lerp(title.transform.position, loc, Time.deltaTime);
 			
 			float title_dist = Vector2.Distance(title.transform.position, loc);
-			float cam_dist = Vector2.Distance(transform.position, oldcam.transform.position);
 			if(title_dist < 0.01f){
 				transform.position = oldcam.transform.position;
 				transform.rotation = oldcam.transform.rotation;

@@ -115,13 +115,10 @@ public class Enemies : MonoBehaviour {
 							 1,-1,};
 		Vector2 rz = new Vector2();
 		
-		float iz = i;
-		if(iz >= zx.Length){
-			float iw = iz/zx.Length;
-			int iz2 = (int)iw;
-			int is3 = zx.Length * iz2;
-			int zs3 = i - is3;
-			rz = new Vector2(zx[zs3],zy[zs3]);
+		if(i >= zx.Length){
+			int laps = i/zx.Length;
+			int wrapped = i - zx.Length * laps;
+			rz = new Vector2(zx[wrapped],zy[wrapped]);
 		}
 		else{
 			rz = new Vector2(zx[i],zy[i]);
@@ -371,14 +368,10 @@ public class Enemies : MonoBehaviour {
 	public virtual int DirectionChsr(int num){
 	
 		Vector2 NPos = NCPsloc[num];
-		int Dir = NCPdirection[num];
 		int ZZ = Random.Range(1,5);
 
 		Vector3 CPos = M.charPos();
 		Vector2 CPz = new Vector2(CPos.x,CPos.z);
-		
-		int huc = (int)Mathf.Abs(CPz.x - NPos.x);
-		int hvc = (int)Mathf.Abs(CPz.y - NPos.y);
 		
 		//detect the devasion point
 		float rdcon = Mathf.PI/4;

@@ -20,15 +20,13 @@ public class HighScoreScreenController : MonoBehaviour {
 	public GameObject score;
 	
 	
-	public HighScoreScreenController () {}
-	
 	public virtual void Start (){
 		M = GameObject.Find("Main");
 		m = (Main)M.GetComponent("Main");
 		mm = (MainMenu)M.GetComponent("MainMenu");
 	
 		//background opence is 214
-		int al = 000;
+		int al = 0;
 		Color ccolour = background.renderer.material.color;
 		ccolour.a = al;
 		background.renderer.material.color = ccolour;
@@ -103,7 +101,7 @@ public class HighScoreScreenController : MonoBehaviour {
 	}
 	public virtual void closemenu(){
 		screenOpened = false;
-		int al = 000;
+		int al = 0;
 		Color ccolour = background.renderer.material.color;
 		ccolour.a = al;
 		background.renderer.material.color = ccolour;
