@@ -113,17 +113,17 @@ public class Enemies : MonoBehaviour {
 							 1,-1,};
 		int[] zy = new int[]{1,-1,
 							 1,-1,};
-		Vector2 rz = new Vector2();
+		Vector2 sector = new Vector2();
 		
 		if(i >= zx.Length){
 			int laps = i/zx.Length;
 			int wrapped = i - zx.Length * laps;
-			rz = new Vector2(zx[wrapped],zy[wrapped]);
+			sector = new Vector2(zx[wrapped],zy[wrapped]);
 		}
 		else{
-			rz = new Vector2(zx[i],zy[i]);
+			sector = new Vector2(zx[i],zy[i]);
 		}
-		return rz;
+		return sector;
 	}
 	
 	public virtual void setupNCPs(){
@@ -195,22 +195,22 @@ public class Enemies : MonoBehaviour {
 	}
 	
 	public virtual bool NCPcharGetter(int num){
-		bool retu = false;
+		bool met = false;
 		for (int i=0;i<ncpnum;i++){
 			if(i != num){
-				Vector2 lez = NCPsloc[i];
-				Vector2 lezl = NCPslastloc[i];
+				Vector2 otherloc = NCPsloc[i];
+				Vector2 otherlastloc = NCPslastloc[i];
 				
-				if(NCPsloc[num].x == lez.x && NCPsloc[num].y == lez.y){
-					retu = true;
+				if(NCPsloc[num].x == otherloc.x && NCPsloc[num].y == otherloc.y){
+					met = true;
 				}
-				if(NCPsloc[num].x == lezl.x && NCPsloc[num].y == lezl.y && NCPslastloc[num].x == lez.x && NCPslastloc[num].y == lez.y){
-					retu = true;
+				if(NCPsloc[num].x == otherlastloc.x && NCPsloc[num].y == otherlastloc.y && NCPslastloc[num].x == otherloc.x && NCPslastloc[num].y == otherloc.y){
+					met = true;
 				}
 			}
 		}
 		
-		return retu;
+		return met;
 	}
 	
 	public virtual void NCPmovment(int num){
@@ -222,8 +222,8 @@ public class Enemies : MonoBehaviour {
 		Vector3 LLocation = new Vector3(NCPsloc[num].x,0,NCPsloc[num].y);
 		NCPslastloc[num] = NCPsloc[num];
 		
-		int verticalPosition = (int)LLocation.x;
-		int horizontalPosition = (int)LLocation.z;
+		int xPosition = (int)LLocation.x;
+		int zPosition = (int)LLocation.z;
 
 		bool shouldmove = false;
 		
@@ -238,10 +238,10 @@ public class Enemies : MonoBehaviour {
 		
 		
 		//check the cube we are moveing to
-		shouldmove = checkfuturePosforNCP(num,new Vector2(verticalPosition + pb,horizontalPosition + pa));
+		shouldmove = checkfuturePosforNCP(num,new Vector2(xPosition + pb,zPosition + pa));
 		
 		if(shouldmove){
-			NCPsloc[num] = new Vector2(verticalPosition + pb,horizontalPosition + pa);
+			NCPsloc[num] = new Vector2(xPosition + pb,zPosition + pa);
 			
 			NCPTargetPosition[num] = new Vector3(NCPsloc[num].x,0,NCPsloc[num].y) * upscale;
 			NCPTargetPosition[num].y += upscale;
@@ -270,40 +270,40 @@ public class Enemies : MonoBehaviour {
 	}
 	
 	public virtual void NCPfindaJunction(int num){
-		int[] DirToRetile = new int[]{3,4,1,2};
-		int[] DirToRetilel = new int[5];
+		int[] OppositeDir = new int[]{3,4,1,2};
+		int[] OpenDirs = new int[5];
 		
 		Vector2 NPos = NCPsloc[num];
 		int lDir = NCPdirection[num];
 		int oDir = 0;
-		if(lDir > 0)		oDir = DirToRetile[lDir-1];
+		if(lDir > 0)		oDir = OppositeDir[lDir-1];
 		
 		int DirectionsAvaible = 0;
-		bool uv = checkfuturePosforNCP(num,new Vector2(NPos.x+0,NPos.y+1));
-		bool vu = checkfuturePosforNCP(num,new Vector2(NPos.x+0,NPos.y-1));
-		bool uu = checkfuturePosforNCP(num,new Vector2(NPos.x+1,NPos.y+0));
-		bool uw = checkfuturePosforNCP(num,new Vector2(NPos.x-1,NPos.y+0));
-		if(uv){	DirectionsAvaible += 1;	DirToRetilel[0] = 1;}
-		if(vu){	DirectionsAvaible += 1;	DirToRetilel[1] = 3;}
-		if(uu){	DirectionsAvaible += 1;	DirToRetilel[2] = 2;}
-		if(uw){	DirectionsAvaible += 1;	DirToRetilel[3] = 4;}
+		bool upfree = checkfuturePosforNCP(num,new Vector2(NPos.x+0,NPos.y+1));
+		bool downfree = checkfuturePosforNCP(num,new Vector2(NPos.x+0,NPos.y-1));
+		bool rightfree = checkfuturePosforNCP(num,new Vector2(NPos.x+1,NPos.y+0));
+		bool leftfree = checkfuturePosforNCP(num,new Vector2(NPos.x-1,NPos.y+0));
+		if(upfree){	DirectionsAvaible += 1;	OpenDirs[0] = 1;}
+		if(downfree){	DirectionsAvaible += 1;	OpenDirs[1] = 3;}
+		if(rightfree){	DirectionsAvaible += 1;	OpenDirs[2] = 2;}
+		if(leftfree){	DirectionsAvaible += 1;	OpenDirs[3] = 4;}
 			
 		if(DirectionsAvaible > 1){
 			int dirsel = 1;
-			bool whic = false;
-			int kin = 0;
+			bool chosen = false;
+			int tries = 0;
 			
-			while(!whic){
+			while(!chosen){
 				dirsel = DirectionChsr(num);
 				if(dirsel != oDir){
-					if(isinarrayint(dirsel,DirToRetilel)){
+					if(isinarrayint(dirsel,OpenDirs)){
 						NCPdirection[num] = dirsel;
-						whic = true;
+						chosen = true;
 					}
 				}
 				
-				kin += 1;
-				if(kin > 200)	whic = true;
+				tries += 1;
+				if(tries > 200)	chosen = true;
 			}
 		}
 		else{
@@ -368,7 +368,7 @@ public class Enemies : MonoBehaviour {
 	public virtual int DirectionChsr(int num){
 	
 		Vector2 NPos = NCPsloc[num];
-		int ZZ = Random.Range(1,5);
+		int dir = Random.Range(1,5);
 
 		Vector3 CPos = M.charPos();
 		Vector2 CPz = new Vector2(CPos.x,CPos.z);
@@ -380,7 +380,7 @@ public class Enemies : MonoBehaviour {
 		
 		int[] DirsFromSecs = new int[]{3,2,1,4};
 		
-		if(NCPdirectioncount[num] > 0)	ZZ = DirsFromSecs[Sect];
+		if(NCPdirectioncount[num] > 0)	dir = DirsFromSecs[Sect];
 		
 		//increment the counter
 		NCPdirectioncount[num]+=1;
@@ -389,17 +389,17 @@ public class Enemies : MonoBehaviour {
 			NCPdirectioncount[num] = 0;
 		}
 		
-		int vx = 0;
-		int uy = 0;
-		if(ZZ == 1)	vx = 1;
-		if(ZZ == 3)	vx = -1;
-		if(ZZ == 4)	uy = -1;
-		if(ZZ == 2)	uy = 1;
+		int pa = 0;
+		int pb = 0;
+		if(dir == 1)	pa = 1;
+		if(dir == 3)	pa = -1;
+		if(dir == 4)	pb = -1;
+		if(dir == 2)	pb = 1;
 		
-		if(!checkfuturePosforNCP(num,new Vector2(NPos.x+uy,NPos.y+vx))){
+		if(!checkfuturePosforNCP(num,new Vector2(NPos.x+pb,NPos.y+pa))){
 			return Random.Range(1,5);
 		}
 		
-		return ZZ;
+		return dir;
 	}
 }
