@@ -191,18 +191,18 @@ public class InfoButton : MonoBehaviour {
 			gameObject.guiTexture.color=col;
 			for(i=0;i<numberofButtons;i++)
 			{
-				var vf = buttons[i].transform.position;
-				vf.x=-screenwidth;
-				buttons[i].transform.position=vf;	
+				var bpos = buttons[i].transform.position;
+				bpos.x=-screenwidth;
+				buttons[i].transform.position=bpos;	
 			}
 			
-			var vf1 = infopage.transform.position;
-			vf1.x=-screenwidth;
-			infopage.transform.position=vf1;
+			var pagepos = infopage.transform.position;
+			pagepos.x=-screenwidth;
+			infopage.transform.position=pagepos;
 			
-			var vf2 = black.transform.position;
-			vf2.x=-screenwidth;
-			black.transform.position=vf2;
+			var backpos = black.transform.position;
+			backpos.x=-screenwidth;
+			black.transform.position=backpos;
 		}
 		else
 		{

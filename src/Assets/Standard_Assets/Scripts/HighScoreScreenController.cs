@@ -37,7 +37,7 @@ public class HighScoreScreenController : MonoBehaviour {
 		transform.localScale = new Vector3(hyp,hyp,hyp);
 		buttondetectionstuff();
 		
-		bool hasmenuopen = false;
+		bool hidegoagain = false;
 		Vector3 LPos = new Vector3();
 		float speed = Time.deltaTime * 5;
 		if(screenOpened){
@@ -45,7 +45,7 @@ public class HighScoreScreenController : MonoBehaviour {
 			LPos.y = 6;
 			newtopscoreholder.transform.position = Vector3.Lerp(newtopscoreholder.transform.position,LPos,speed);
 			
-			hasmenuopen = false;
+			hidegoagain = false;
 						LPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height * 0.4f,14));
 			LPos.y = 6;
 			tweetitholder.transform.position = Vector3.Lerp(tweetitholder.transform.position,LPos,speed);
@@ -60,7 +60,7 @@ public class HighScoreScreenController : MonoBehaviour {
 			LPos.y = 6;
 			newtopscoreholder.transform.position = Vector3.Lerp(newtopscoreholder.transform.position,LPos,speed);
 			
-			hasmenuopen = true;
+			hidegoagain = true;
 			
 							LPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height * 2.4f,14));
 			LPos.y = 6;
@@ -71,9 +71,9 @@ public class HighScoreScreenController : MonoBehaviour {
 			topscoreholder.transform.position = Vector3.Lerp(topscoreholder.transform.position,LPos,speed);
 		}
 		
-		if(mm.getEditModeState())	hasmenuopen = false;
+		if(mm.getEditModeState())	hidegoagain = false;
 		
-		if(!hasmenuopen){
+		if(!hidegoagain){
 			LPos = Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height * 0.15f,14));
 			LPos.y = 6;
 			goagainholder.transform.position = Vector3.Lerp(goagainholder.transform.position,LPos,speed);
@@ -85,10 +85,10 @@ public class HighScoreScreenController : MonoBehaviour {
 	}
 	
 	public virtual float GetScreenWidth(){
-		Camera CCC = Camera.main;
-		Vector3 V3left = CCC.ScreenToWorldPoint(new Vector3(0,0,10));
-		Vector3 V3right = CCC.ScreenToWorldPoint(new Vector3(Screen.width,0,10));
-		if(Application.platform == RuntimePlatform.OSXPlayer)	V3right = CCC.ScreenToWorldPoint(new Vector3(Screen.width/2,0,10));
+		Camera cam = Camera.main;
+		Vector3 V3left = cam.ScreenToWorldPoint(new Vector3(0,0,10));
+		Vector3 V3right = cam.ScreenToWorldPoint(new Vector3(Screen.width,0,10));
+		if(Application.platform == RuntimePlatform.OSXPlayer)	V3right = cam.ScreenToWorldPoint(new Vector3(Screen.width/2,0,10));
 		return Vector2.Distance(V3left,V3right);
 	}
 
@@ -109,15 +109,15 @@ public class HighScoreScreenController : MonoBehaviour {
 	
 	public virtual void buttondetectionstuff(){
 		if(!mm.returninfomode()){
-			Ray upyo;
+			Ray ray;
 			RaycastHit hit = new RaycastHit();
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 				for (int i=0;i<Input.touches.Length; ++i)
 				{
-					Touch iez5 = Input.touches[i];
-					upyo = Camera.main.ScreenPointToRay(iez5.position);
-					if(Physics.Raycast(upyo,out hit,Mathf.Infinity)){
-						if(iez5.phase == TouchPhase.Ended){
+					Touch touch = Input.touches[i];
+					ray = Camera.main.ScreenPointToRay(touch.position);
+					if(Physics.Raycast(ray,out hit,Mathf.Infinity)){
+						if(touch.phase == TouchPhase.Ended){
 							if(hit.collider.gameObject.name == again.name)	m.playAgain();
 							if(hit.collider.gameObject.name == tweet.name)	m.tweetLevelandScore();
 						}
@@ -125,8 +125,8 @@ public class HighScoreScreenController : MonoBehaviour {
 				}
 			}else{
 				if(Input.GetMouseButtonDown(0)){
-					upyo = Camera.main.ScreenPointToRay(Input.mousePosition);
-					if(Physics.Raycast(upyo,out hit,Mathf.Infinity)){
+					ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+					if(Physics.Raycast(ray,out hit,Mathf.Infinity)){
 						if(hit.collider.gameObject.name == again.name)	m.playAgain();
 						if(hit.collider.gameObject.name == tweet.name)	m.tweetLevelandScore();
 					}
